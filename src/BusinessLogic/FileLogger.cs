@@ -52,13 +52,15 @@ namespace SqlScripter.BusinessLogic
 		/// open are written as "Unfinished" before closing.
 		/// </summary>
 		public static void StopLogger () {
-			foreach (LoggerActivityState action in activeTasks) {
-				LogLine (action, "Unfinished");
-			}
+			lock (syncLock) {
+				foreach (LoggerActivityState action in activeTasks) {
+					LogLine (action, "Unfinished");
+				}
 
-			sw.Flush ();
-			sw.Close ();
-			sw = null;
+				sw.Flush ();
+				sw.Close ();
+				sw = null;
+			}
 		}
 
 		static object syncLock = new object ();
